@@ -122,7 +122,7 @@ namespace SilverlightHost
             if (text != null)
                 tree.Append(" \"").Append(text).Append('"');
             if (element.IsSet(Canvas.LeftProperty) || element.IsSet(Canvas.TopProperty))
-                tree.Append(string.Format(CultureInfo.InvariantCulture, " at ({0}, {1})", Canvas.GetLeft(element), Canvas.GetTop(element)));
+                tree.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.###}, {1:0.###})", Canvas.GetLeft(element), Canvas.GetTop(element)));
             if (element is Control && ((Control)element).VisualState != null)
                 tree.Append(" [").Append(((Control)element).VisualState).Append(']');
             tree.AppendLine();
