@@ -125,7 +125,9 @@ namespace System.Windows.Data
 
         private void Show(object target, PropertyInfo property, object source)
         {
-            object value = Path == null || source == null ? source : source.GetType().GetProperty(Path).GetValue(source);
+            // As in Silverlight, a path that the source lacks gives no value rather than an error.
+            PropertyInfo path = Path == null || source == null ? null : source.GetType().GetProperty(Path);
+            object value = Path == null ? source : path == null ? null : path.GetValue(source);
             property.SetValue(target, property.PropertyType == typeof(string) && value != null ? value.ToString() : value);
         }
     }
