@@ -208,13 +208,6 @@ namespace System.Windows.Controls
             owner.ShowItems();
         }
 
-        protected override void RemoveItem(int index)
-        {
-            CheckNoItemsSource();
-            base.RemoveItem(index);
-            owner.ShowItems();
-        }
-
         protected override void ClearItems()
         {
             CheckNoItemsSource();

@@ -23,14 +23,10 @@ namespace System.Windows
 
     public class DependencyPropertyChangedEventArgs : EventArgs
     {
-        internal DependencyPropertyChangedEventArgs(DependencyProperty property, object oldValue, object newValue)
+        internal DependencyPropertyChangedEventArgs(object newValue)
         {
-            Property = property;
-            OldValue = oldValue;
             NewValue = newValue;
         }
-        public DependencyProperty Property { get; private set; }
-        public object OldValue { get; private set; }
         public object NewValue { get; private set; }
     }
 
@@ -86,7 +82,7 @@ namespace System.Windows
             if (Equals(oldValue, value))
                 return;
             if (dp.Metadata.ChangedCallback != null)
-                dp.Metadata.ChangedCallback(this, new DependencyPropertyChangedEventArgs(dp, oldValue, value));
+                dp.Metadata.ChangedCallback(this, new DependencyPropertyChangedEventArgs(value));
             Notify(dp.Name);
         }
 
@@ -258,7 +254,6 @@ namespace System.Windows
     public class EventTrigger : DependencyObject
     {
         private readonly List<TriggerAction> actions = new List<TriggerAction>();
-        public string RoutedEvent { get; set; }
         public List<TriggerAction> Actions { get { return actions; } }
     }
 
