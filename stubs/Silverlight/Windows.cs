@@ -32,13 +32,9 @@ namespace System.Windows
 
     public class PropertyMetadata
     {
-        internal readonly object DefaultValue;
         internal readonly PropertyChangedCallback ChangedCallback;
-        public PropertyMetadata(object defaultValue) : this(defaultValue, null) { }
-        public PropertyMetadata(PropertyChangedCallback propertyChangedCallback) : this(null, propertyChangedCallback) { }
-        public PropertyMetadata(object defaultValue, PropertyChangedCallback propertyChangedCallback)
+        public PropertyMetadata(PropertyChangedCallback propertyChangedCallback)
         {
-            DefaultValue = defaultValue;
             ChangedCallback = propertyChangedCallback;
         }
     }
@@ -72,7 +68,7 @@ namespace System.Windows
             object value;
             if (values.TryGetValue(dp, out value))
                 return value;
-            return dp.Metadata.DefaultValue ?? (dp.PropertyType.IsValueType ? Activator.CreateInstance(dp.PropertyType) : null);
+            return dp.PropertyType.IsValueType ? Activator.CreateInstance(dp.PropertyType) : null;
         }
 
         public void SetValue(DependencyProperty dp, object value)

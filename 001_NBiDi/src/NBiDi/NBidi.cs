@@ -225,7 +225,6 @@ namespace NBidi
                     levels[run[k]] += t[k] == BidiCharacterType.R ? 1 : t[k] == BidiCharacterType.L ? 0 : 2;
                 else if (t[k] != BidiCharacterType.R)
                     levels[run[k]] += 1;
-                types[run[k]] = t[k];
             }
         }
 
