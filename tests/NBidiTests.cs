@@ -94,7 +94,7 @@ namespace Tests
         [Fact]
         public void ReverseStringByWhiteSpaceForNumbersOnlyReversesTheWords()
         {
-            Assert.Equal("56\f34\f12", NBiDiExtensions.ReverseStringByWhiteSpaceForNumbersOnly("12 34 56"));
+            Assert.Equal("56 34 12", NBiDiExtensions.ReverseStringByWhiteSpaceForNumbersOnly("12 34 56"));
         }
     }
 }

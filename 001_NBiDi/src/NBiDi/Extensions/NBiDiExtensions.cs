@@ -151,7 +151,7 @@ namespace NBiDi.Extensions
             List<string> stringWordList = new List<string>(stringToReverseByWhitespaces.Split(splitCharArray));
             stringWordList.Reverse();
 
-            string returnStringToReverseByWhiteSpace = string.Join("\u000c", stringWordList.ToArray());
+            string returnStringToReverseByWhiteSpace = string.Join(" ", stringWordList.ToArray());
             return returnStringToReverseByWhiteSpace;
         }
         
