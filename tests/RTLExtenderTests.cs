@@ -72,6 +72,8 @@ namespace Tests
             Assert.Equal("SilverlightToolboxException", stopped.GetType().Name);
             Assert.Contains("TextBlock block", stopped.Message);
             Assert.Contains("fade ,story ,", stopped.Message);
+            stopped = Assert.ThrowsAny<ApplicationException>(() => Page(animated.Replace("story'><DoubleAnimation x:Name='fade' Storyboard.TargetName='block'", "story' Storyboard.TargetName='block'><DoubleAnimation x:Name='fade'")));
+            Assert.Contains("fade ,story ,", stopped.Message);
 
             Canvas page = Page(animated, "Enabled='False'");
             Assert.Equal("שלום", Text(page, "block"));
@@ -104,6 +106,13 @@ namespace Tests
             Assert.Equal("םולש", block.Text);
             extender.RTLCanvas((Canvas)page.FindName("later"), true);
             Assert.Equal("שלום", block.Text);
+
+            page = Page("<Canvas x:Name='done'><TextBlock x:Name='inDone' Text='שלום'/></Canvas>", "ForceAllParagraphsAsRTL='True'");
+            extender = (RTLExtender)page.FindName("rtlExtender");
+            extender.RTLCanvas((Canvas)page.FindName("done"));
+            Assert.Equal("םולש", Text(page, "inDone"));
+            extender.RTLTextBlock((TextBlock)page.FindName("inDone"));
+            Assert.Equal("םולש", Text(page, "inDone"));
         }
 
         [Fact]

@@ -265,7 +265,8 @@ namespace TorriLix.SilverlightRTL.RTL
                 // type fails the cast.
                 foreach (System.Windows.Media.Animation.Animation curAnimation in curStoryBoard.Children)
                 {
-                    if (curAnimation.GetValue(System.Windows.Media.Animation.Storyboard.TargetNameProperty).ToString() == textBlockToRTL.Name)
+                    // A child without a TargetName of its own targets the storyboard's.
+                    if ((curAnimation.GetValue(System.Windows.Media.Animation.Storyboard.TargetNameProperty) ?? curStoryBoard.GetValue(System.Windows.Media.Animation.Storyboard.TargetNameProperty)).ToString() == textBlockToRTL.Name)
                     {
                         AnimationsNameOnTextBlock.Add(curAnimation.Name);
 
@@ -317,7 +318,7 @@ namespace TorriLix.SilverlightRTL.RTL
 
         public void RTLCanvas(Canvas canvasToRTL)
         {
-            RTLCanvas(canvasToRTL, ForceAllParagraphsAsRTL);
+            RTLCanvas(canvasToRTL, false);
         }
 
         /// <summary>
@@ -338,7 +339,7 @@ namespace TorriLix.SilverlightRTL.RTL
 
         public void RTLTextBlock(TextBlock textBlockToRTL)
         {
-            RTLTextBlock(textBlockToRTL ,ForceAllParagraphsAsRTL);
+            RTLTextBlock(textBlockToRTL ,false);
         }
 
         /// <summary>
