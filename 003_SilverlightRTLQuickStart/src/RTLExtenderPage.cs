@@ -52,7 +52,7 @@ namespace SilverlightRTL.QuickStart
         {
             // Only RTL copies created for a block named "tbx4" are removed; other registered
             // blocks keep theirs.
-            foreach (TextBlock tb_non_rtl in RTLExtender.RTLTextBlockForNonRTLTextBlock.Keys)
+            foreach (TextBlock tb_non_rtl in new System.Collections.Generic.List<TextBlock>(RTLExtender.RTLTextBlockForNonRTLTextBlock.Keys))
             {
                 if (tb_non_rtl.Name == "tbx4")
                 {
@@ -61,6 +61,7 @@ namespace SilverlightRTL.QuickStart
                     {
                         this.Children.Remove(tb_rtl);
                     }
+                    RTLExtender.RTLTextBlockForNonRTLTextBlock.Remove(tb_non_rtl);
                 }
             }
 
