@@ -32,14 +32,12 @@ namespace NBiDi.Extensions
 
         public static bool IsRTLChar(char charToCheck)
         {
-            BidiCharacterType curBidiCharTypeToCheckIfRTLorLTR = BidiCharacterTypeResolver.GetBidiCharacterType(charToCheck);
-            return IsBidiCharTypeRTL(curBidiCharTypeToCheckIfRTLorLTR);
+            return IsBidiCharTypeRTL(BidiCharacterTypeResolver.GetBidiCharacterType(charToCheck));
         }
 
         public static bool IsLTRChar(char charToCheck)
         {
-            BidiCharacterType curBidiCharTypeToCheckIfRTLorLTR = BidiCharacterTypeResolver.GetBidiCharacterType(charToCheck);
-            return IsBidiCharTypeLTR(curBidiCharTypeToCheckIfRTLorLTR);
+            return IsBidiCharTypeLTR(BidiCharacterTypeResolver.GetBidiCharacterType(charToCheck));
         }
 
         static bool IsBidiCharTypeLTR(BidiCharacterType curBidiCharTypeToCheckIfRTLorLTR)
@@ -93,7 +91,7 @@ namespace NBiDi.Extensions
         {
             // Each separator splits on its own, so "a\r\nb" gives {"a", "", "b"}. Leading or
             // trailing separators also leave empty entries.
-            string[] paraArray = StringToSplit.Split(
+            return StringToSplit.Split(
                 '\n',   /* Line feed */
 		        '\r',   /* Carriage return */
 		        '\x1C', /* File separator */
@@ -102,8 +100,6 @@ namespace NBiDi.Extensions
 		        '\u2029',   /* Paragraph separator */
 		        '\u2028'    /* Line Separator */
 	        );
-
-            return paraArray;
         }
 
         public static char LTRFirstCharMark
@@ -151,8 +147,7 @@ namespace NBiDi.Extensions
             List<string> stringWordList = new List<string>(stringToReverseByWhitespaces.Split(splitCharArray));
             stringWordList.Reverse();
 
-            string returnStringToReverseByWhiteSpace = string.Join(" ", stringWordList.ToArray());
-            return returnStringToReverseByWhiteSpace;
+            return string.Join(" ", stringWordList.ToArray());
         }
         
         #endregion // Helper fuctions
