@@ -18,7 +18,7 @@ namespace SilverlightRTL.QuickStart
         #region Constructor
         public RTLExtenderPage()
         {
-            this.Loaded += new EventHandler(RTLExtender_Loaded);
+            this.Loaded += new EventHandler(RTLExtenderPage_Loaded);
         }
         #endregion
 
@@ -34,7 +34,7 @@ namespace SilverlightRTL.QuickStart
 
         #region EventHandler
         #region RTL Extender related
-        private void RTLExtender_Loaded(object sender, EventArgs e)
+        private void RTLExtenderPage_Loaded(object sender, EventArgs e)
         {
             // Runs on Loaded rather than in the constructor, so named elements such as Timeline1
             // exist only after this.
